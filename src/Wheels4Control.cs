@@ -18,7 +18,7 @@ public class Wheels4Control : MonoBehaviour
     private int brake_max = 80;
 
     private bool isJump;
-    private Joystick joyStick;
+    private EasyMobileJoystick joyStick;
     private GameObject emptyBody;
     private bool isLevelFailOrComplete;
 
@@ -256,6 +256,10 @@ public class Wheels4Control : MonoBehaviour
         // Mobile builds read the on-screen joystick, and other platforms read the input axes.
         if ((Application.platform == RuntimePlatform.Android) || (Application.platform == RuntimePlatform.IPhonePlayer))
         {
+            if (joyStick == null)
+            {
+                joyStick = GameObject.FindGameObjectWithTag("JoyStick").GetComponent<EasyMobileJoystick>();
+            }
             newForce = new Vector3(transform.forward.x, 0 , transform.forward.z) * motor_max * joyStick.position.y * 2;
             rigidbody.AddTorque(0, joyStick.position.x * 1.0f * Time.deltaTime, 0, ForceMode.VelocityChange);
         }
