@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -112,7 +113,7 @@ public static class Host {
 			else {
 				string[] member = pair[0].Split('.');
 				Component component = made.GetComponent(TypeNamed(member[0]));
-				var field = component.GetType().GetField(member[1]);
+				FieldInfo field = component.GetType().GetField(member[1]);
 				field.SetValue(component, Value(field.FieldType, pair[1]));
 			}
 		}
