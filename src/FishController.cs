@@ -299,13 +299,13 @@ public class FishController : MonoBehaviour {
 			}
 			else
 			{
-				// Leaving the arc: snap back inside the play box and end the jump. stopMoveSharkUp
-				// is queued on every step while afterJump holds, until the first call clears it.
+				// Leaving the arc: snap back inside the play box and end the jump. While afterJump
+				// holds, a nose that points down turns up, and stopMoveSharkUp is queued once.
 				transform.position = new Vector3(Mathf.Clamp(transform.position.x,-131.5883f,455.8121f),Mathf.Clamp(transform.position.y,-0.2f,140.4f),Mathf.Clamp(transform.position.z,-1064.687f,759.6626f));
 				halfJump = false;
 				if(afterJump)
 				{
-					if(transform.eulerAngles.x > 0)
+					if(transform.eulerAngles.x > 0 && transform.eulerAngles.x < 180)
 					{
 						startRotation = Mathf.Lerp(0, -30, Time.deltaTime*2.5f);
 						transform.Rotate(new Vector3(startRotation,0,0));
@@ -315,7 +315,10 @@ public class FishController : MonoBehaviour {
 					{
 						transform.localRotation = Quaternion.Euler(new Vector3(Mathf.Lerp(transform.eulerAngles.x,0,Time.time*1f), transform.eulerAngles.y, 0));
 					}
-					Invoke("stopMoveSharkUp",2f);
+					if(!IsInvoking("stopMoveSharkUp"))
+					{
+						Invoke("stopMoveSharkUp",2f);
+					}
 				}
 				if(isJump)
 				{
@@ -333,7 +336,7 @@ public class FishController : MonoBehaviour {
 			halfJump = false;
 			if(afterJump)
 			{
-				if(transform.eulerAngles.x > 0)
+				if(transform.eulerAngles.x > 0 && transform.eulerAngles.x < 180)
 				{
 					startRotation = Mathf.Lerp(0, -30, Time.deltaTime*2.5f);
 					transform.Rotate(new Vector3(startRotation,0,0));
@@ -343,7 +346,10 @@ public class FishController : MonoBehaviour {
 				{
 					transform.localRotation = Quaternion.Euler(new Vector3(Mathf.Lerp(transform.eulerAngles.x,0,Time.time*1f), transform.eulerAngles.y, 0));
 				}
-				Invoke("stopMoveSharkUp",2f);
+				if(!IsInvoking("stopMoveSharkUp"))
+				{
+					Invoke("stopMoveSharkUp",2f);
+				}
 			}
 			if(isJump)
 			{
@@ -367,7 +373,10 @@ public class FishController : MonoBehaviour {
 			transform.Translate(new Vector3(0,0,transValueY));
 			// Jerk sequence: a SinkBoat hit sets the right flag, 0.5 s later it switches to left,
 			// and left clears both flags 1 s after it is scheduled.
-			Invoke("stopSharkJerk",1f);
+			if(!IsInvoking("stopSharkJerk"))
+			{
+				Invoke("stopSharkJerk",1f);
+			}
 		}
 		
 		animationDecider();
@@ -478,7 +487,7 @@ public class FishController : MonoBehaviour {
 				civilian.rigidbody.useGravity = true;
 				civilian.transform.localRotation = Quaternion.Euler(new Vector3(50,transform.eulerAngles.y,civilian.transform.eulerAngles.z));
 			}
-			if(collisionInfo.gameObject.tag != "Man" || collisionInfo.gameObject.tag != "Woman")
+			if(collisionInfo.gameObject.tag != "Man" && collisionInfo.gameObject.tag != "Woman")
 			{
 				if(accYRotation > 0.2f)
 				{

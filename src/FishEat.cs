@@ -82,6 +82,8 @@ public class FishEat : MonoBehaviour {
         else if (collisionInfo.gameObject.name == "OldTug")
         {
 
+            // The tug stays in the scene, so its collider is disabled to count it once.
+            collisionInfo.collider.enabled = false;
             Constants.totalFoodPerLevel[UserPrefs.currentEpisode - 1, UserPrefs.currentLevel - 1]--;
             if (Constants.totalFoodPerLevel[UserPrefs.currentEpisode - 1, UserPrefs.currentLevel - 1] <= 0)
             {

@@ -35,7 +35,7 @@ public class FisherManController : MonoBehaviour
     void OnCollisionEnter(Collision collisionInfo)
     {
 
-        if (collisionInfo.gameObject.tag == "Player" || collisionInfo.gameObject.tag=="Attach")
+        if (!isattached && (collisionInfo.gameObject.tag == "Player" || collisionInfo.gameObject.tag=="Attach"))
         {
             GameObject player = GameObject.FindGameObjectWithTag("Player");
             // The path must match the shark rig exactly, or .gameObject throws.

@@ -36,8 +36,8 @@ public class ManController : MonoBehaviour {
                 transform.localRotation = Quaternion.Euler(new Vector3(0, transform.eulerAngles.y, 0));
                 transform.position = new Vector3(transform.position.x, 140.4f, transform.position.z);
 
-                // checkTurn lets one repeating TakeTurn start per approach. It is reset once the
-                // player moves away.
+                // checkTurn lets one repeating TakeTurn start per approach. It is reset, and the
+                // repeating TakeTurn cancelled, once the player moves away.
                 if (checkTurn == false)
                 {
                     InvokeRepeating("TakeTurn", 5f, 5f);
@@ -46,6 +46,7 @@ public class ManController : MonoBehaviour {
             }
             else
             {
+                CancelInvoke("TakeTurn");
                 checkTurn = false;
                 manAnim.SetBool("IsIdle", false);
                 manAnim.SetBool("IsSwimming", false);

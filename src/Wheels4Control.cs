@@ -198,6 +198,8 @@ public class Wheels4Control : MonoBehaviour
         GetComponent<Animator>().applyRootMotion = true;
         GetComponent<Animator>().animatePhysics = true;
         constantForce.enabled = false;
+        // Set now, so a completion in the 3 seconds before GameOver pays nothing.
+        isLevelFinished = true;
         Instantiate(Resources.Load("Blood Splash"), new Vector3(transform.position.x, 0.16f, transform.position.z), Quaternion.identity);
         // GameOver is called by its string name, so renaming that method breaks this call without
         // a compile error. The same applies to StopEating.
@@ -207,8 +209,8 @@ public class Wheels4Control : MonoBehaviour
     {
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.VEHICLECRASHSOUND,GameManager.GameState.CAMERAROTATION);
         isLevelFailOrComplete = false;
-        // isLevelFinished is set only after the 3-second delay. The collider is already disabled,
-        // so no further contacts arrive in the meantime.
+        // gameEnd has already set isLevelFinished, and the collider is disabled, so no further
+        // contacts or completions arrive in the meantime.
         isLevelFinished = true;
     }
     public void LevelComplete()

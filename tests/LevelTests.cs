@@ -17,7 +17,7 @@ public class LevelTests : Play {
 
 	[Fact]
 	public void TheFishermanIsCaughtOnTheJawCountedAndGoneAfterFourSeconds() {
-		Level("shark.txt", "prefs level=2", "run 0.1", "hit Fisherman Shark", "run 0.05");
+		Level("shark.txt", "prefs level=2", "run 0.1", "hit Fisherman Shark", "hit Fisherman Shark/Attach", "run 0.05");
 		Assert.Equal("CATRigJaw_", Find("Fisherman").transform.parent.name);
 		Assert.Equal(1, Food);
 		Do("run 3.8");
@@ -40,6 +40,10 @@ public class LevelTests : Play {
 		Animator swimmer = Find("Swimmer").GetComponent<Animator>();
 		Assert.True(swimmer.GetBool("IsSwimming"));
 		Assert.True(Find("SimpleBoat/Man").GetComponent<Animator>().GetBool("SwimIdle"));
+
+		// Away and back: the turns of the first approach stop, and those of the second begin.
+		Do("object Swimmer at=330,140.4,-900", "run 0.1", "object Swimmer at=330,140.4,-730", "run 5.2");
+		Assert.Equal(45f, Find("Swimmer").transform.eulerAngles.y, 2);
 
 		Do("hit Swimmer Shark", "run 0.05");
 		Assert.Equal("CATRigJaw_", Find("Swimmer").transform.parent.name);

@@ -5,7 +5,7 @@ using Xunit;
 public class RuleTests : Play {
 	[Fact]
 	public void FoodIsCountedAtTheLevelsIndexUpToTheLast() {
-		Level("shark.txt", "prefs level=18", "run 0.1", "hit Shark/Attach OldTug");
+		Level("shark.txt", "prefs level=18", "run 0.1", "hit Shark/Attach OldTug", "hit Shark/Attach OldTug");
 		Assert.Equal(4, Food);
 		Assert.Equal(11, Constants.totalFoodPerLevel[0, 16]);
 

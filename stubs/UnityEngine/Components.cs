@@ -34,6 +34,14 @@ namespace UnityEngine {
 			PlayerLoop.invokes.Add(new PlayerLoop.Invocation { target = this, method = methodName, due = PlayerLoop.now + time, rate = repeatRate });
 		}
 
+		public void CancelInvoke(string methodName) {
+			PlayerLoop.invokes.RemoveAll(i => i.target == this && i.method == methodName);
+		}
+
+		public bool IsInvoking(string methodName) {
+			return PlayerLoop.invokes.Exists(i => i.target == this && i.method == methodName);
+		}
+
 		// Calls the script's method of that name, private or not, as the engine's messages do. An
 		// exception in it is logged, and the caller goes on.
 		internal bool Call(string methodName, object value) {

@@ -75,15 +75,24 @@ namespace UnityEngine {
 		}
 
 		// OnCollisionEnter on the scripts of both objects, each with a Collision naming the other.
+		// A disabled collider meets nothing, here and in Trigger.
 		public static void Collide(GameObject a, GameObject b) {
+			if (!Touches(a, b))
+				return;
 			Send(a, "OnCollisionEnter", new Collision(b));
 			Send(b, "OnCollisionEnter", new Collision(a));
 		}
 
 		// OnTriggerEnter on the scripts of both objects, each with the other's Collider.
 		public static void Trigger(GameObject a, GameObject b) {
+			if (!Touches(a, b))
+				return;
 			Send(a, "OnTriggerEnter", b.collider);
 			Send(b, "OnTriggerEnter", a.collider);
+		}
+
+		static bool Touches(GameObject a, GameObject b) {
+			return (a.collider == null || a.collider.enabled) && (b.collider == null || b.collider.enabled);
 		}
 
 		static void Send(GameObject target, string message, object argument) {
