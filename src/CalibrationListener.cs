@@ -37,7 +37,7 @@ public class CalibrationListener : MonoBehaviour {
 		} else {
 			counter -= Time.deltaTime;
 			// Drops the fraction, so 3.7 seconds left shows "3".
-			str = (Math.Truncate(1f*counter)/1).ToString();
+			str = Math.Truncate(counter).ToString();
 		}
 
 		counterLabel.GetComponent<UILabel>().text = "Please wait..  " + str;

@@ -290,7 +290,7 @@ public class FishController : MonoBehaviour {
 					if(transform.position.y < 139.5f && !isWaterEffectEnabled)
 					{
 						Vector3 pos = new Vector3(transform.position.x,140f,transform.position.z);
-						GameObject water = (GameObject) Instantiate(Resources.Load("Jump Water"),pos,Quaternion.identity);
+						Instantiate(Resources.Load("Jump Water"),pos,Quaternion.identity);
 						SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.WATERSPLASHSOUND);
 						isWaterEffectEnabled = true;
 					}

@@ -141,7 +141,6 @@ public class ManController : MonoBehaviour {
 
     float calculateDistance()
     {
-        float distance = Vector3.Distance(gameObject.transform.position, GameObject.FindGameObjectWithTag("Player").transform.position);
-        return distance;
+        return Vector3.Distance(gameObject.transform.position, GameObject.FindGameObjectWithTag("Player").transform.position);
     }
 }
