@@ -598,15 +598,15 @@ public class FishController : MonoBehaviour {
 				
 	GameObject findWoman(Transform boatGirl)
 	{
-		GameObject man = null;
+		GameObject woman = null;
 		foreach(Transform child in boatGirl)
 		{
 			if(child.name == "Woman")
 			{
-				man = child.transform.gameObject;
+				woman = child.transform.gameObject;
 			}
 		}
-		return man;
+		return woman;
 	}
 
 	GameObject findMan(Transform boatMan)
