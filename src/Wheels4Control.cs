@@ -209,9 +209,6 @@ public class Wheels4Control : MonoBehaviour
     {
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.VEHICLECRASHSOUND,GameManager.GameState.CAMERAROTATION);
         isLevelFailOrComplete = false;
-        // gameEnd has already set isLevelFinished, and the collider is disabled, so no further
-        // contacts or completions arrive in the meantime.
-        isLevelFinished = true;
     }
     public void LevelComplete()
     {
